@@ -115,8 +115,12 @@ namespace 芒果新闻
             set { if (value != _ColURL) { _ColURL = value; NotifyPropertyChanged("ColURL"); } }
         }
 
+        // The UI thread's context, taken in UpdateNews; OnRecevied updates News through it.
+        private SynchronizationContext sc;
+
         public void UpdateNews()
         {
+            sc = SynchronizationContext.Current;
             // The feed URL is appended to the proxy query without being escaped, so an '&' or '#'
             // inside ColURL would be read as part of the proxy's own query.
             WebRequest GetNews = WebRequest.Create("http://feedproxy.example/GBKTOUTF8.php?url="+ColURL);
@@ -140,9 +144,8 @@ namespace 芒果新闻
                 {
                     XmlReader xmlReader =
                         XmlReader.Create(reader, new XmlReaderSettings());
-                    // Current is read on the callback thread. The Post and Send calls below rely
-                    // on it being a context that marshals work to the UI thread.
-                    var sc = SynchronizationContext.Current;
+                    // sc is the context that UpdateNews took on the UI thread; the Post and Send calls
+                    // below marshal work to that thread.
                     //清空内容区
                     sc.Post((state) =>
                     {
@@ -150,8 +153,12 @@ namespace 芒果新闻
                     }, null);
                     //已解析的文章数
                     int i = 0;
-                    while (xmlReader.Read())
+                    // ReadElementContentAsString leaves the reader on the next node, which the
+                    // next pass then takes as it is instead of reading past it.
+                    bool readAhead = false;
+                    while (readAhead || xmlReader.Read())
                     {
+                        readAhead = false;
                         const string title = "title";
                         const string shorts = "description";
                         const string link = "link";
@@ -176,9 +183,6 @@ namespace 芒果新闻
                                     {
                                         // The reader is advanced inside the UI callback, and Send
                                         // keeps this loop waiting until that is finished.
-                                        // Read-ahead by ReadElementContentAsString lands on the
-                                        // next node, which Read then moves past, so a field placed
-                                        // right after another can be skipped.
                                         switch (xmlReader.LocalName)
                                         {
                                             case title:    //标题
@@ -188,6 +192,7 @@ namespace 芒果新闻
                                                     // would be 0 and this index would throw, which the
                                                     // empty catch would swallow.
                                                     News[i - 1].Title = xmlReader.ReadElementContentAsString();
+                                                    readAhead = true;
                                                 }
                                                 catch (Exception e1) { }
                                                 break;
@@ -195,6 +200,7 @@ namespace 芒果新闻
                                                 try
                                                 {
                                                     News[i - 1].URL = xmlReader.ReadElementContentAsString();
+                                                    readAhead = true;
                                                 }
                                                 catch (Exception e1) { }
                                                 break;
@@ -202,6 +208,7 @@ namespace 芒果新闻
                                                 try
                                                 {
                                                     String s = xmlReader.ReadElementContentAsString();
+                                                    readAhead = true;
                                                     // This decodes entities that arrived double-escaped
                                                     // in the description text. "&amp;" is left as it is.
                                                     s = s.Replace("&nbsp;", " ");
