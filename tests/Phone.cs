@@ -63,12 +63,11 @@ namespace 芒果新闻.Tests
             }
         }
 
-        /// <summary>Lays out the feed at a site's URL as a GB2312 RSS file holding these items.</summary>
+        /// <summary>Lays out the feed at a site's URL as a GB2312 RSS file holding these items (FeedProxy.Create registered GB2312).</summary>
         public static void WriteFeed(string url, string items)
         {
             var path = Path.Combine(Feeds, url.Substring("http://".Length));
             Directory.CreateDirectory(Path.GetDirectoryName(path));
-            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
             File.WriteAllBytes(path, Encoding.GetEncoding("gb2312").GetBytes(
                 "<?xml version=\"1.0\" encoding=\"gb2312\"?><rss version=\"2.0\"><channel>" + items + "</channel></rss>"));
         }

@@ -62,7 +62,7 @@ namespace System.Windows.Controls
         /// <summary>A tap on the button.</summary>
         public void OnClick()
         {
-            Click?.Invoke(this, new RoutedEventArgs { OriginalSource = this });
+            Click?.Invoke(this, new RoutedEventArgs());
         }
     }
 }
