@@ -21,7 +21,9 @@ namespace 芒果新闻.Tests
             Assert.Equal(("多地降温", "http://news.163.com/2.html", "注意保暖"),
                 (column.News[1].Title, column.News[1].URL, column.News[1].Shorts));
 
-            Phone.WriteFeed(Url, "<item><title>新消息</title><link>http://news.163.com/3.html</link><description>正文</description></item>");
+            // A channel image before the first item: its fields belong to no news.
+            Phone.WriteFeed(Url, "<image><title>网易新闻</title><link>http://news.163.com/</link><description>图标</description></image>" +
+                "<item><title>新消息</title><link>http://news.163.com/3.html</link><description>正文</description></item>");
             Phone.OnUiThread(column.UpdateNews);
             Assert.Equal("新消息", Assert.Single(column.News).Title);
         }

@@ -135,9 +135,13 @@ namespace 芒果新闻
         private void OnRecevied(IAsyncResult result)
         {
             HttpWebRequest httpRq = (HttpWebRequest)result.AsyncState;
-            // EndGetResponse throws on network or HTTP errors. Nothing here catches that
-            // exception.
-            HttpWebResponse rp = (HttpWebResponse)httpRq.EndGetResponse(result);
+            // EndGetResponse throws on network or HTTP errors; the channel then keeps the news it has.
+            HttpWebResponse rp;
+            try
+            {
+                rp = (HttpWebResponse)httpRq.EndGetResponse(result);
+            }
+            catch (WebException) { return; }
             using (Stream resposeS = rp.GetResponseStream())
             {
                 using (StreamReader reader = new StreamReader(resposeS))
@@ -153,6 +157,8 @@ namespace 芒果新闻
                     }, null);
                     //已解析的文章数
                     int i = 0;
+                    // The depth-2 element the reader is in; only the children of an item are news fields.
+                    string parent = null;
                     // ReadElementContentAsString leaves the reader on the next node, which the
                     // next pass then takes as it is instead of reading past it.
                     bool readAhead = false;
@@ -166,6 +172,10 @@ namespace 芒果新闻
                         switch (xmlReader.NodeType)
                         {
                             case XmlNodeType.Element:
+                                if (xmlReader.Depth == 2)
+                                {
+                                    parent = xmlReader.LocalName;
+                                }
                                 if (xmlReader.LocalName == item)
                                 {
                                     i++;
@@ -176,8 +186,8 @@ namespace 芒果新闻
                                         News.Add(new ANewsViewModel());
                                     }, null);
                                 }
-                                //如果当前节点的深度是3,开始解析
-                                if (xmlReader.Depth == 3)
+                                //如果当前节点是item下深度为3的节点,开始解析
+                                if (xmlReader.Depth == 3 && parent == item)
                                 {
                                     sc.Send((state) =>
                                     {
@@ -188,9 +198,6 @@ namespace 芒果新闻
                                             case title:    //标题
                                                 try
                                                 {
-                                                    // If a depth-3 element appeared before any <item>, i
-                                                    // would be 0 and this index would throw, which the
-                                                    // empty catch would swallow.
                                                     News[i - 1].Title = xmlReader.ReadElementContentAsString();
                                                     readAhead = true;
                                                 }
