@@ -201,7 +201,7 @@ namespace 芒果新闻
                                                     News[i - 1].Title = xmlReader.ReadElementContentAsString();
                                                     readAhead = true;
                                                 }
-                                                catch (Exception e1) { }
+                                                catch (Exception) { }
                                                 break;
                                             case link:    //链接
                                                 try
@@ -209,7 +209,7 @@ namespace 芒果新闻
                                                     News[i - 1].URL = xmlReader.ReadElementContentAsString();
                                                     readAhead = true;
                                                 }
-                                                catch (Exception e1) { }
+                                                catch (Exception) { }
                                                 break;
                                             case shorts:    //描述
                                                 try
@@ -223,7 +223,7 @@ namespace 芒果新闻
                                                     s = s.Replace("&lt;", "<");
                                                     News[i - 1].Shorts = s;
                                                 }
-                                                catch (Exception e1)
+                                                catch (Exception)
                                                 {
                                                     // A description that cannot be read shows "......"
                                                     // instead. A failed title or link keeps its empty
