@@ -95,26 +95,26 @@ namespace 芒果新闻
         public void SaveSettings()
         {
             //保存我的频道
-            List<string> eventStrings = new List<string>();
+            List<string> columnStrings = new List<string>();
 
             foreach (var item in NewsColumn)
             {
-                eventStrings.Add(string.Format("{0},{1}", item.ColText, item.ColURL));
+                columnStrings.Add(string.Format("{0},{1}", item.ColText, item.ColURL));
             }
             // The indexer adds or overwrites the key. This differs from the Add calls in
             // LoadSettings, which are only reached when the key is still absent.
-            IsolatedStorageSettings.ApplicationSettings["NewsColumn"] = eventStrings;
+            IsolatedStorageSettings.ApplicationSettings["NewsColumn"] = columnStrings;
 
             //保存未订阅的
-            List<string> eventStrings2 = new List<string>();
+            List<string> unSubColumnStrings = new List<string>();
 
             foreach (var item in UnSubscribedNewsColumn)
             {
-                eventStrings2.Add(string.Format("{0},{1}", item.ColText, item.ColURL));
+                unSubColumnStrings.Add(string.Format("{0},{1}", item.ColText, item.ColURL));
             }
             // IsolatedStorageSettings keeps these values in memory until Save is called or the app
             // closes normally.
-            IsolatedStorageSettings.ApplicationSettings["UnSubNewsColumn"] = eventStrings2;
+            IsolatedStorageSettings.ApplicationSettings["UnSubNewsColumn"] = unSubColumnStrings;
 
 
         }
@@ -128,13 +128,13 @@ namespace 芒果新闻
             if (IsolatedStorageSettings.ApplicationSettings.Contains("IsFirstRun"))
             {
                 //recover sub.
-                List<string> eventSubed = IsolatedStorageSettings.ApplicationSettings["NewsColumn"] as List<string>;
+                List<string> columnStrings = IsolatedStorageSettings.ApplicationSettings["NewsColumn"] as List<string>;
                 // The lists are cleared before they are refilled, so calling this method more than
                 // once does not duplicate channels.
                 NewsColumn.Clear();
                 // This assumes "NewsColumn" exists whenever "IsFirstRun" does. Both are written
                 // together on first run, and a null here would throw when enumerated.
-                foreach (var item in eventSubed)
+                foreach (var item in columnStrings)
                 {
                     var parts = item.Split(',');
                     NewsColumn.Add(new NewsColumnViewModel()
@@ -144,9 +144,9 @@ namespace 芒果新闻
                     });
                 }
                 //recover unSubed
-                List<string> evetnUnSubed = IsolatedStorageSettings.ApplicationSettings["UnSubNewsColumn"] as List<string>;
+                List<string> unSubColumnStrings = IsolatedStorageSettings.ApplicationSettings["UnSubNewsColumn"] as List<string>;
                 UnSubscribedNewsColumn.Clear();
-                foreach (var item in evetnUnSubed)
+                foreach (var item in unSubColumnStrings)
                 {
                     var parts = item.Split(',');
                     UnSubscribedNewsColumn.Add(new NewsColumnViewModel()
@@ -222,24 +222,24 @@ namespace 芒果新闻
                 });
 
                 //save to isolate storage;
-                List<string> eventStrings = new List<string>();
+                List<string> columnStrings = new List<string>();
 
                 foreach (var item in NewsColumn)
                 {
-                    eventStrings.Add(string.Format("{0},{1}", item.ColText, item.ColURL));
+                    columnStrings.Add(string.Format("{0},{1}", item.ColText, item.ColURL));
                 }
                 // The serialized format here must match SaveSettings, because on later starts
                 // LoadSettings reads both sets back.
-                IsolatedStorageSettings.ApplicationSettings.Add("NewsColumn", eventStrings);
+                IsolatedStorageSettings.ApplicationSettings.Add("NewsColumn", columnStrings);
 
                 //保存未订阅的频道
-                List<string> eventStrings2 = new List<string>();
+                List<string> unSubColumnStrings = new List<string>();
 
                 foreach (var item in UnSubscribedNewsColumn)
                 {
-                    eventStrings2.Add(string.Format("{0},{1}", item.ColText, item.ColURL));
+                    unSubColumnStrings.Add(string.Format("{0},{1}", item.ColText, item.ColURL));
                 }
-                IsolatedStorageSettings.ApplicationSettings.Add("UnSubNewsColumn", eventStrings2);
+                IsolatedStorageSettings.ApplicationSettings.Add("UnSubNewsColumn", unSubColumnStrings);
 
             }
             
